@@ -40,7 +40,7 @@ namespace XMLData
         /// The data file lives in a Temp folder beside the running executable and must already
         /// exist with a Data root, since every method loads it before use.
         /// </summary>
-        private static string XMLPath = GetPath() + "\\Temp\\GarraTixUpdate.xml";//杅擂暱
+        private static string XMLPath = Path.Combine(GetPath(), "Temp", "GarraTixUpdate.xml");//杅擂暱
         private static XmlDataDocumentUser xmld;
 
         //蕨儂硌隅珆尨湔钡笱豢
