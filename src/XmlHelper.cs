@@ -131,7 +131,7 @@ namespace XMLData
             xmld.Load(XMLPath);
             XmlNode root = xmld.SelectSingleNode("Data");
             XmlNodeList nodeList = xmld.SelectSingleNode("Data").ChildNodes;
-            for (int i = 0; i < nodeList.Count; i++)
+            for (int i = nodeList.Count - 1; i >= 0; i--)
             {
                 XmlElement node = (XmlElement)nodeList.Item(i);
                 if (node.GetAttribute("Name") == Name)

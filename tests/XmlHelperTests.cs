@@ -80,8 +80,9 @@ namespace XMLData.Tests
         }
 
         [Fact]
-        public void RemoveXML_RemovesTheEntriesWithTheKey()
+        public void RemoveXML_RemovesEveryEntryWithTheKey_EvenAdjacentOnes()
         {
+            Add("1.0", "2.0", "pkg/a.rar");
             Add("1.0", "2.0", "pkg/a.rar");
             Add("2.0", "3.0", "pkg/b.rar");
 
