@@ -41,7 +41,7 @@ namespace XMLData
         /// exist with a Data root, since every method loads it before use.
         /// </summary>
         private static string XMLPath = Path.Combine(GetPath(), "Temp", "GarraTixUpdate.xml");//杅擂暱
-        private static XmlDataDocumentUser xmld;
+        private static XmlDataDocument xmld;
 
         //蕨儂硌隅珆尨湔钡笱豢
         private static string GetPath()
@@ -60,7 +60,7 @@ namespace XMLData
         /// </summary>
         public static void AddXML(RARFile rar)
         {
-            xmld = new XmlDataDocumentUser();
+            xmld = new XmlDataDocument();
             xmld.Load(XMLPath);
             XmlNode root = xmld.SelectSingleNode("Data");
             XmlElement node1 = xmld.CreateElement("Update");
@@ -91,7 +91,7 @@ namespace XMLData
         /// </summary>
         public static void ModifyXML(RARFile rar, RARFile newrar)
         {
-            xmld = new XmlDataDocumentUser();
+            xmld = new XmlDataDocument();
             xmld.Load(XMLPath);
             XmlElement root = xmld.SelectSingleNode("Data") as XmlElement;
             XmlNodeList oNodeList = xmld.SelectSingleNode("Data").ChildNodes;
@@ -127,7 +127,7 @@ namespace XMLData
         /// </summary>
         public static void RemoveXML(string Name)
         {
-            xmld = new XmlDataDocumentUser();
+            xmld = new XmlDataDocument();
             xmld.Load(XMLPath);
             XmlNode root = xmld.SelectSingleNode("Data");
             XmlNodeList nodeList = xmld.SelectSingleNode("Data").ChildNodes;
@@ -149,7 +149,7 @@ namespace XMLData
         /// </summary>
         public static RARFile GetXML(string OldVersion)
         {
-            xmld = new XmlDataDocumentUser();
+            xmld = new XmlDataDocument();
             RARFile rar = new RARFile();
             xmld.Load(XMLPath);
             XmlElement root = xmld.SelectSingleNode("Data") as XmlElement;
@@ -177,7 +177,7 @@ namespace XMLData
         /// </summary>
         public static List<RARFile> GetAllXML()
         {
-            xmld = new XmlDataDocumentUser();
+            xmld = new XmlDataDocument();
             List<RARFile> rarlist = new List<RARFile>();
             xmld.Load(XMLPath);
             XmlNodeList nodeList = xmld.SelectSingleNode("Data").ChildNodes;
@@ -201,7 +201,7 @@ namespace XMLData
         public static RARFile GetXMLByName(string Name)
         {
             RARFile rar = new RARFile();
-            xmld = new XmlDataDocumentUser();
+            xmld = new XmlDataDocument();
             xmld.Load(XMLPath);
             XmlElement root = xmld.SelectSingleNode("Data") as XmlElement;
             XmlNodeList nodeList = xmld.SelectSingleNode("Data").ChildNodes;
