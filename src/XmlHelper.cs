@@ -47,10 +47,9 @@ namespace XMLData
         private static string GetPath()
         {
             System.Diagnostics.Process process = System.Diagnostics.Process.GetCurrentProcess();
-            string mainPath = "";
             // MainModule gives the executable's full path, so the folder follows the program
             // wherever it is started from.
-            mainPath = process.MainModule.FileName;
+            string mainPath = process.MainModule.FileName;
             mainPath = System.IO.Path.GetDirectoryName(mainPath);
             return mainPath;
         }
@@ -93,7 +92,6 @@ namespace XMLData
         {
             xmld = new XmlDataDocument();
             xmld.Load(XMLPath);
-            XmlElement root = xmld.SelectSingleNode("Data") as XmlElement;
             XmlNodeList oNodeList = xmld.SelectSingleNode("Data").ChildNodes;
             for (int i = 0; i < oNodeList.Count; i++)
             {
@@ -152,7 +150,6 @@ namespace XMLData
             xmld = new XmlDataDocument();
             RARFile rar = new RARFile();
             xmld.Load(XMLPath);
-            XmlElement root = xmld.SelectSingleNode("Data") as XmlElement;
             XmlNodeList nodeList = xmld.SelectSingleNode("Data").ChildNodes;
             for (int i = 0; i < nodeList.Count; i++)
             {
@@ -203,7 +200,6 @@ namespace XMLData
             RARFile rar = new RARFile();
             xmld = new XmlDataDocument();
             xmld.Load(XMLPath);
-            XmlElement root = xmld.SelectSingleNode("Data") as XmlElement;
             XmlNodeList nodeList = xmld.SelectSingleNode("Data").ChildNodes;
             for (int i = 0; i < nodeList.Count; i++)
             {
